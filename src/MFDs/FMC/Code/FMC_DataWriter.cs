@@ -61,6 +61,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
             case FMCLRButton.FmcFunc.Set_FlightNumber:
                 string flightNumber = FMCScreenRenderer.Instance.GetKeypadText();
                 GlobalFlightData.Instance._flightplanProfile._flightNumber = flightNumber;
+                FMCDataRelay.instance.GetSelectedFMCDatabase().PushStringDataForced(FMCLRButton.FmcFunc.Set_FlightNumber, flightNumber);
                 _input.GetFMCReader().SetSubTextAndClear(flightNumber);
                 Debug.Log("FLT NBR SET TO: " + flightNumber);
                 break;
@@ -68,14 +69,14 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
             //  ....................................................
             //  Set Cruise ALT
             case FMCLRButton.FmcFunc.Set_CRZ_Alt:
-                int crzAltitudeFeet = int.Parse(_input.GetImmediateString()) * 1000;
-                _input.GetFMCReader().SetSubTextAndClear("FL" + (crzAltitudeFeet / 1000).ToString());
+                int crzAltitudeFeet = int.Parse(_input.GetImmediateString()) * 100;
+                _input.GetFMCReader().SetSubTextAndClear("FL" + (crzAltitudeFeet / 100).ToString());
                 GlobalFlightData.Instance._flightplanProfile.SetCruiseFL(crzAltitudeFeet);
 
                 //  two versions of cruise temperature (one as calculated by ISA, one input by user)
 
                 //  ...firstly, the ISA one
-                string dispTemperatureIsa = "FL" + string.Format("{0}", crzAltitudeFeet / 1000);   //  this string is the format no matter what
+                string dispTemperatureIsa = "FL" + string.Format("{0}", crzAltitudeFeet / 100);   //  this string is the format no matter what
                     //  transform the temperature
                 int tempAbsVal = Mathf.Abs(GlobalFlightData.Instance._flightplanProfile.GetCruiseTemp());
                 string realTemperature = tempAbsVal.ToString();
@@ -230,6 +231,10 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 break;
 
             case FMCLRButton.FmcFunc.Set_TRIP_WIND:
+                string TripWind = FMCScreenRenderer.Instance.GetKeypadText();
+                _input.GetFMCReader().SetSubTextAndClear(TripWind);
+                FMCDataRelay.instance.GetSelectedFMCDatabase().PushStringDataForced(FMCLRButton.FmcFunc.Set_TRIP_WIND, TripWind);
+                Debug.Log("TRIPWIND SET TO: " + TripWind);
                 break;
 
             case FMCLRButton.FmcFunc.Set_V1:
