@@ -49,8 +49,7 @@ public abstract class FMCDataValidator : MonoBehaviour, IFMCDataValidator
             if (table.dataType == uniqueFmcDataTypesExpected[index])
             {
                 //  Fullmatch.
-                string regToUse = '^' + table.regex + '$';
-                return regToUse;
+                return '^' + table.regex + '$';
             }
         }
         return null;

@@ -76,7 +76,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 //  two versions of cruise temperature (one as calculated by ISA, one input by user)
 
                 //  ...firstly, the ISA one
-                string dispTemperatureIsa = "FL" + string.Format("{0}", crzAltitudeFeet / 100);   //  this string is the format no matter what
+                string dispTemperatureIsa = "FL" + (crzAltitudeFeet / 100);   //  this string is the format no matter what
                     //  transform the temperature
                 int tempAbsVal = Mathf.Abs(GlobalFlightData.Instance._flightplanProfile.GetCruiseTemp());
                 string realTemperature = tempAbsVal.ToString();
@@ -148,17 +148,17 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
 
                 MatchCollection matches = Regex.Matches(uglyString, temp_reg);
                 
-                string aptDEP = ((Capture)matches[0]).Value.ToString();
+                string aptDEP = matches[0].Value;
                 Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 1 as: ""{aptDEP}""");
-                Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 2 as: ""{((Capture)matches[1]).Value.ToString()}""");
-                Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 3 as: ""{((Capture)matches[2]).Value.ToString()}""");
+                Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 2 as: ""{matches[1].Value}""");
+                Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 3 as: ""{matches[2].Value}""");
 
                 //  terrible way to do it......
                 
                 string[] sortedAirportStrings = new string[3];
                 for (int i = 0; i < sortedAirportStrings.Length; i++)
                 {
-                    sortedAirportStrings[i] = ((Capture)matches[i]).Value;
+                    sortedAirportStrings[i] = matches[i].Value;
                 }
 
 
@@ -171,7 +171,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 //  regex for: 8-character uppercase filter qRouteId (empty whitespace separator)
                 temp_reg = @"[A-Z]{8}";
                 matches = Regex.Matches(uglyString, temp_reg);
-                string routeID = ((Capture)matches[0]).Value.ToString();
+                string routeID = matches[0].Value;
                                 
 
                 Debug.Log($@"ALTN/CO RTE matches: {matches.Count} ID(s) as: ""{routeID}""");
@@ -424,11 +424,11 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
         string Temp = "/00";
 
         //  get flight level/cruise temperature in separated ways
-        FL = ((Capture)Regex.Matches(cruiseTResult, reg_FL)[0]).Value.ToString();
-        int hundredsFtValue = int.Parse("" + FL[2] + FL[3] + FL[4]) * 100;
+        FL = Regex.Matches(cruiseTResult, reg_FL)[0].Value;
+        int hundredsFtValue = int.Parse(FL.Substring(2)) * 100;
         string hundredsFtString = hundredsFtValue.ToString();
         hundredsFtString = hundredsFtString.Insert(2, ",");
-        Temp = ((Capture)Regex.Matches(cruiseTResult, reg_Temp)[0]).Value.ToString();
+        Temp = Regex.Matches(cruiseTResult, reg_Temp)[0].Value;
         int temp = int.Parse(Temp.Substring(1));
         string keypadString = FMCScreenRenderer.Instance.GetKeypadText();
 
