@@ -148,8 +148,8 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
 
                 MatchCollection matches = Regex.Matches(uglyString, temp_reg);
                 
-                string aptDEP = matches[0].Value;
-                Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 1 as: ""{aptDEP}""");
+                string aptALTN = matches[0].Value;
+                Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 1 as: ""{aptALTN}""");
                 Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 2 as: ""{matches[1].Value}""");
                 Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 3 as: ""{matches[2].Value}""");
 
@@ -362,14 +362,14 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
         string[] all_qStrings = result._requestForThisResult.queriedStrings;
         //  0 (-1): Entire ID. 1 (0): DEP. 2 (1): ARR.
         string altCoId = all_qStrings[1] + all_qStrings[2];
-        bool dep_match = (all_qStrings[0] != all_qStrings[2]);
+        bool altn_mismatch = (all_qStrings[0] != all_qStrings[2]);
 
-        string targetDEP = GlobalFlightData.Instance._flightplanProfile.GetArrivalAirport();
-        bool arr_match = (all_qStrings[1] != targetDEP);
+        string destination = GlobalFlightData.Instance._flightplanProfile.GetArrivalAirport();
+        bool dest_mismatch = (all_qStrings[1] != destination);
 
-        bool match = dep_match || arr_match;
+        bool mismatch = altn_mismatch || dest_mismatch;
 
-        if(match)
+        if(mismatch)
         {
             FMCScreenRenderer.Instance.ThrowFMCError("DEST/ALTN MISMATCH.");
             return;
