@@ -99,13 +99,13 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 break;
 
             case FMCLRButton.FmcFunc.Set_TROPO:
-                string temp = FMCScreenRenderer.Instance.GetKeypadText();
-                int TROPO_alt = int.Parse(temp);
-                _input.GetFMCReader().SetSubTextAndClear(temp);
+                string TROPO_string = FMCScreenRenderer.Instance.GetKeypadText();
+                int TROPO_alt = int.Parse(TROPO_string);
+                _input.GetFMCReader().SetSubTextAndClear(TROPO_string);
 
-                FMCDataRelay.instance.GetSelectedFMCDatabase().PushStringDataForced(FMCLRButton.FmcFunc.Set_TROPO, temp);
+                FMCDataRelay.instance.GetSelectedFMCDatabase().PushStringDataForced(FMCLRButton.FmcFunc.Set_TROPO, TROPO_string);
                 GlobalFlightData.Instance._flightplanProfile.SetTropoAltitude(TROPO_alt);
-                Debug.Log("TROPO SET TO: " + temp);
+                Debug.Log("TROPO SET TO: " + TROPO_string);
                 break;
 
             case FMCLRButton.FmcFunc.Set_CoRoute:
@@ -113,14 +113,14 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 break;
 
             case FMCLRButton.FmcFunc.Set_AlternateAirport:
-                string temp_str = FMCScreenRenderer.Instance.GetKeypadText();
+                string alternateAirport = FMCScreenRenderer.Instance.GetKeypadText();
 
                 FMCQuerySettings.QueryType queryType = FMCQuerySettings.QueryType.Airport;
                 FMCQuerySettings.QueryMode queryMode = FMCQuerySettings.QueryMode.Input;
                 FMCQuerySettings querySettings = new FMCQuerySettings(_channel, queryMode, queryType);
 
                 FMCQueryRequest verifyAlternate = new FMCQueryRequest(requester,
-                    querySettings, new string[] { temp_str });
+                    querySettings, new string[] { alternateAirport });
                 AirportsDB.Instance.VerifyData(verifyAlternate);
 
                 break;
@@ -141,12 +141,12 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                    insertedKeypad contains the entire input box
                    
                 */
-                string uglyString = _input.fMCProcessedinputGroups[0].processedInputs[0]
+                string insertedKeypad = _input.fMCProcessedinputGroups[0].processedInputs[0]
                     ._ProcessedFragment.insertedKeypad;
                 //  Inserted test ----/- preview: ABCDABCDEFGH
-                Debug.Log($"ALTN/CO RTE raw: " + uglyString);
+                Debug.Log($"ALTN/CO RTE raw: " + insertedKeypad);
 
-                MatchCollection matches = Regex.Matches(uglyString, temp_reg);
+                MatchCollection matches = Regex.Matches(insertedKeypad, temp_reg);
                 
                 string aptALTN = matches[0].Value;
                 Debug.Log($@"ALTN/CO RTE matches: {matches.Count} Airport 1 as: ""{aptALTN}""");
@@ -170,7 +170,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
 
                 //  regex for: 8-character uppercase filter qRouteId (empty whitespace separator)
                 temp_reg = @"[A-Z]{8}";
-                matches = Regex.Matches(uglyString, temp_reg);
+                matches = Regex.Matches(insertedKeypad, temp_reg);
                 string routeID = matches[0].Value;
                                 
 
@@ -188,7 +188,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
 
             case FMCLRButton.FmcFunc.Set_Block_Fuel:
                 string BLK = FMCScreenRenderer.Instance.GetKeypadText();
-                float ZFWCG = float.Parse(BLK);
+                float blockFuel = float.Parse(BLK);
                 FMCDataRelay.instance.GetSelectedFMCDatabase().PushStringDataForced(FMCLRButton.FmcFunc.Set_Block_Fuel, BLK);
                 _input.GetFMCReader().SetSubTextAndClear(BLK);
                 Debug.Log("BLK SET TO: " + BLK);
@@ -284,10 +284,10 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 break;
 
             case FMCLRButton.FmcFunc.Set_EngineOutACC:
-                string ThrustVal = FMCScreenRenderer.Instance.GetKeypadText();
-                _input.GetFMCReader().SetSubTextAndClear(ThrustVal);
-                FMCDataRelay.instance.GetSelectedFMCDatabase().PushStringDataForced(FMCLRButton.FmcFunc.Set_EngineOutACC, ThrustVal);
-                Debug.Log("ENGOUTACC SET TO: " + ThrustVal);
+                string EngineOutAcc = FMCScreenRenderer.Instance.GetKeypadText();
+                _input.GetFMCReader().SetSubTextAndClear(EngineOutAcc);
+                FMCDataRelay.instance.GetSelectedFMCDatabase().PushStringDataForced(FMCLRButton.FmcFunc.Set_EngineOutACC, EngineOutAcc);
+                Debug.Log("ENGOUTACC SET TO: " + EngineOutAcc);
                 break;
 
             case FMCLRButton.FmcFunc.Set_Runway:
@@ -393,16 +393,16 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
             return; }
 
         IFMCQuerier requester = FMCFlightplan.instance;
-        string temp_str = FMCScreenRenderer.Instance.GetKeypadText();
+        string runway = FMCScreenRenderer.Instance.GetKeypadText();
         string dep = GlobalFlightData.Instance._flightplanProfile._departureAirport;
 
         if (dep != "")
         {
-            Debug.Log($"verification request sent for departure runway: " + temp_str + " from current" +
+            Debug.Log($"verification request sent for departure runway: " + runway + " from current" +
                 $" departure airport: " + dep);
 
             FMCQueryRequest request_RWY = new FMCQueryRequest(requester,
-               FMCQuerySettings.GetDepRunwayInputSettings(FMCLRButton.FmcFunc.Set_Runway), new string[] { temp_str });
+               FMCQuerySettings.GetDepRunwayInputSettings(FMCLRButton.FmcFunc.Set_Runway), new string[] { runway });
             request_RWY.supportString = dep;
             request_RWY.supportDataType = FMCInputProcessor.FMCDataType.Airport;
 
@@ -417,18 +417,18 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
 
     protected virtual void WriteToCruiseFlightlevelAndTemperature(FMCProcessedInformation _input)
     {
-        string cruiseTResult = _input.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.insertedKeypad;
+        string insertedKeypad = _input.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.insertedKeypad;
         string reg_FL = @"FL[0-9]{3}";
         string FL = "FL---";
         string reg_Temp = @"/-?[0-9]{2}";
         string Temp = "/00";
 
         //  get flight level/cruise temperature in separated ways
-        FL = Regex.Matches(cruiseTResult, reg_FL)[0].Value;
+        FL = Regex.Matches(insertedKeypad, reg_FL)[0].Value;
         int hundredsFtValue = int.Parse(FL.Substring(2)) * 100;
         string hundredsFtString = hundredsFtValue.ToString();
         hundredsFtString = hundredsFtString.Insert(2, ",");
-        Temp = Regex.Matches(cruiseTResult, reg_Temp)[0].Value;
+        Temp = Regex.Matches(insertedKeypad, reg_Temp)[0].Value;
         int temp = int.Parse(Temp.Substring(1));
         string keypadString = FMCScreenRenderer.Instance.GetKeypadText();
 
