@@ -141,7 +141,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                    insertedKeypad contains the entire input box
                    
                 */
-                string insertedKeypad = _input.fMCProcessedinputGroups[0].processedInputs[0]
+                string insertedKeypad = _input.fmcProcessedInputGroups[0].processedInputs[0]
                     ._ProcessedFragment.insertedKeypad;
                 //  Inserted test ----/- preview: ABCDABCDEFGH
                 Debug.Log($"ALTN/CO RTE raw: " + insertedKeypad);
@@ -325,7 +325,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
             FMCDataRelay.instance.GetSelectedFMCDatabase().EraseData(FMCLRButton.FmcFunc.Set_CoRoute);
             return; }
 
-        string[] allQStrings = _input.fMCProcessedinputGroups[0].GetAllStringsFromAllFragments();
+        string[] allQStrings = _input.fmcProcessedInputGroups[0].GetAllStringsFromAllFragments();
         string dep = FMCFlightplan.instance.GetDepartureAirportICAO();
         string arr = FMCFlightplan.instance.GetArrivalAirportICAO();
 
@@ -417,7 +417,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
 
     protected virtual void WriteToCruiseFlightlevelAndTemperature(FMCProcessedInformation _input)
     {
-        string insertedKeypad = _input.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.insertedKeypad;
+        string insertedKeypad = _input.fmcProcessedInputGroups[0].processedInputs[0]._ProcessedFragment.insertedKeypad;
         string reg_FL = @"FL[0-9]{3}";
         string FL = "FL---";
         string reg_Temp = @"/-?[0-9]{2}";

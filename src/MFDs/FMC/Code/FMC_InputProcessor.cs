@@ -37,7 +37,7 @@ public static class FMCInputProcessor
             if (group == null)
             {
                 group = new FMCProcessedInputGroup { dataType = table.dataType };
-                info.fMCProcessedinputGroups.Add(group);
+                info.fmcProcessedInputGroups.Add(group);
             }
             group.processedInputs.Add(new FMCProcessedInput { _inputString = part, _ProcessedFragment = fragment });
         }
@@ -69,7 +69,7 @@ public class FMCProcessedInformation
 {
     FMCLRButton.FmcFunc channel;
     FMCScreenUIElement reader;
-    public List<FMCProcessedInputGroup> fMCProcessedinputGroups = new List<FMCProcessedInputGroup>();
+    public List<FMCProcessedInputGroup> fmcProcessedInputGroups = new List<FMCProcessedInputGroup>();
 
     public FMCProcessedInformation(FMCLRButton.FmcFunc _channel, FMCScreenUIElement _reader)
     {
@@ -81,10 +81,10 @@ public class FMCProcessedInformation
     public FMCScreenUIElement GetFMCReader() { return reader; }
 
     public FMCProcessedInputGroup GetGroupByDataType(FMCInputProcessor.FMCDataType type) {
-        return fMCProcessedinputGroups.Find(g => g.dataType == type); }
+        return fmcProcessedInputGroups.Find(g => g.dataType == type); }
 
     public string GetImmediateString() {
-        return fMCProcessedinputGroups[0].processedInputs[0]._inputString; }
+        return fmcProcessedInputGroups[0].processedInputs[0]._inputString; }
 }
 
 //  The parts of one type, in the order they were typed.
