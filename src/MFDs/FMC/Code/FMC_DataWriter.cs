@@ -182,7 +182,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 FMCQueryRequest request2 = new FMCQueryRequest(this, querySettings2,
                     sortedAirportStrings);
 
-                //  Finally Office: send.
+                //  Finally: send.
                 AirportsDB.Instance.VerifyData(request2);
                 break;
 
